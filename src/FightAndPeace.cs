@@ -37,7 +37,7 @@ public class FightAndPeace : MonoBehaviour
 		// Forces a 3:2 view so the fixed camera X stops used below frame the same areas on every
 		// screen.
 		Camera.main.aspect = 1.5f;
-		DorbeVan.HideAddBanner ();
+		TeldetixAli.HideAddBanner ();
 		GameObject.Find ("PlaceTheObjectsTothePointedArea (1)").GetComponent<AudioSource> ().Play ();
 		// Post-increment shows piece 0 and leaves dragNo at 1, ready for the next placement.
 		showTheNextDragable (dragNo++);

@@ -13,7 +13,7 @@ public class MainScene : MonoBehaviour {
 		// Fixing a 3:2 aspect keeps the hard-coded impact points in the same place on screen
 		// whatever the device shape.
 		Camera.main.aspect = 1.5f;
-		DorbeVan.ShowAddBanner(DorbeVan.TeldetixAdPostion.top);
+		TeldetixAli.ShowAddBanner(TeldetixAli.TeldetixAdPostion.top);
 		GameObject.Find("WelcometoArmyCommando").GetComponent<AudioSource>().Play();
 		StartCoroutine(shootTheFire());
     }
