@@ -1,6 +1,7 @@
 // The stand-in scenes: only the objects that each script finds by name or holds in its fields,
 // with blank sprites, and the wiring of their buttons.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class Scenes
@@ -9,8 +10,11 @@ public static class Scenes
     {
         Engine.scenes["MainScene"] = Menu;
         Engine.scenes["LoadingScene"] = () => Make("LoadingScene", 0, 0).AddComponent<LoadingScene>();
+        Engine.scenes["HurdleTraining1"] = Course1;
+        Engine.scenes["HurdleTraining2"] = Course2;
+        Engine.scenes["HurdleTraining3"] = Course3;
         Engine.build.Clear();
-        Engine.build.Add("MainScene");
+        Engine.build.AddRange(new[] { "MainScene", "HurdleTraining1", "HurdleTraining2", "HurdleTraining3" });
     }
 
     /// <summary>The object that the scenes share; its first AudioSource plays the effects.</summary>
@@ -44,6 +48,77 @@ public static class Scenes
         Button("Play", 0, -1, null, true).onClick = menu.playButton;
         Button("rateUS", -4, -3, null, true).onClick = menu.rateButton;
         Button("MoreGames", 4, -3, null, true).onClick = menu.moreFunButton;
+    }
+
+    static void Course1()
+    {
+        HurdleTraining1 course = Make("HurdleTraining1", 0, 0).AddComponent<HurdleTraining1>();
+        course.hero = Walk(-3, 34.69f, "moveHeroButton", false, course.startAnimation, course.stopAnimation, course.goToNextScene);
+        course.indicator = Pieces(course.ListOfDragables, 1.36f, 1.36f, 1.36f, 1.36f, 19.71f, 19.71f, 28.37f, 28.37f);
+        Make("PressthebuttontomovetheSolider (1)", 0, 0).AddComponent<AudioSource>();
+    }
+
+    static void Course2()
+    {
+        HurdleTraining2 course = Make("HurdleTraining2", 0, 0).AddComponent<HurdleTraining2>();
+        course.Hero = Walk(-2, 16.5f, "heroMovement", false, course.startAnimation, course.stopAnimation, course.goToNextScene);
+        var cameras = new float[36];
+        for (int k = 19; k < cameras.Length; k++)
+            cameras[k] = 11.06f;
+        course.indicator = Pieces(course.ListOfDragables, cameras);
+        Make("PressthebuttontomovetheSolider (1)", 0, 0).AddComponent<AudioSource>();
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject tyre = Make("tyre" + i, 2 + 4 * i, -3);
+            tyre.SetActive(false);
+            course.ListOfTyres.Add(tyre);
+        }
+    }
+
+    static void Course3()
+    {
+        HurdleTraining3 course = Make("HurdleTraining3", 0, 0).AddComponent<HurdleTraining3>();
+        course.Hero = Walk(-2, 9, "heroMovement", true, course.startAnimation, course.stopAnimation, course.goToNextScene);
+    }
+
+    /// <summary>
+    /// The camera, Spiral where the walk ends, the hero, whose Animator walks it right at 3 units a second once it is
+    /// on, and the canvas with the walk button and the hidden nextButton. Returns the hero.
+    /// </summary>
+    static GameObject Walk(float heroX, float endX, string walkButton, bool walkShown, Action start, Action stop, Action next)
+    {
+        Make("Main Camera", 0, 0).AddComponent<Camera>();
+        Make("Spiral", endX, 0).AddComponent<ParticleSystem>();
+        GameObject hero = Make("Hero", heroX, -2);
+        Animator walk = hero.AddComponent<Animator>();
+        walk.enabled = false;
+        walk.velocity = new Vector3(3, 0, 0);
+        GameObject canvas = Make("Canvas", 0, 0);
+        Clickable button = Button(walkButton, -6, -4, canvas, walkShown);
+        button.onPress = start;
+        button.onRelease = stop;
+        Button("nextButton", 6, -4, canvas, false).onClick = next;
+        return hero;
+    }
+
+    /// <summary>
+    /// The voice, Hit and the pieces. Piece k waits off screen below the course, apart from the
+    /// others; its half transparent outline lies in the view of the camera at x cameras[k], right
+    /// of where the piece is brought in. Returns the indicator.
+    /// </summary>
+    static GameObject Pieces(List<GameObject> list, params float[] cameras)
+    {
+        Make("PlaceTheObjectsTothePointedArea (1)", 0, 0).AddComponent<AudioSource>();
+        Make("Hit", 0, 0).AddComponent<ParticleSystem>();
+        for (int k = 0; k < cameras.Length; k++)
+        {
+            GameObject piece = Make("Piece" + k, 0, -20 - 2 * k);
+            piece.AddComponent<SpriteRenderer>();
+            list.Add(piece);
+            GameObject outline = Make("MainPiece" + k, cameras[k] + 0.5f + 1.1f * (k % 6), -4.4f + 1.5f * (k / 6));
+            outline.AddComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
+        }
+        return Make("indicator", 0, 0);
     }
 
     static GameObject Make(string name, float x, float y, GameObject parent = null)

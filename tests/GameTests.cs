@@ -27,6 +27,20 @@ public class GameTests
         return output.ToString();
     }
 
+    /// <summary>Drags each piece onto its outline once it is brought in; what that prints.</summary>
+    string Place(int from, int to)
+    {
+        string seen = "";
+        for (int k = from; k < to; k++)
+            seen += Run("wait 3.2", $"drag Piece{k} MainPiece{k}");
+        return seen + Run("wait 4.2");
+    }
+
+    static string Where(string name)
+    {
+        return Engine.At(GameObject.Find(name).transform.position);
+    }
+
     [Fact]
     public void MainMenuShowsTheBannerWelcomesAndFires()
     {
@@ -42,7 +56,7 @@ public class GameTests
         Program.Start("MainScene");
         Run("wait 0.1");
         Assert.Equal("sound buttonClick\nparticles Hit_03 0.00 -1.00\n", Run("click Play", "wait 0.8"));
-        Assert.Equal("scene LoadingScene\nscene 1 is not in the build\n", Run("wait 0.2"));
+        Assert.Equal("scene LoadingScene\nscene HurdleTraining1\n", Run("wait 0.2"));
     }
 
     [Theory]
@@ -54,5 +68,67 @@ public class GameTests
         Run("wait 0.1");
         Assert.Equal($"sound buttonClick\nparticles Hit_03 {at}\n", Run("click " + button, "wait 0.8"));
         Assert.Equal($"open {page}\n", Run("wait 0.2"));
+    }
+
+    [Fact]
+    public void CoursePiecesArePlacedOnTheirOutlineOrGoBack()
+    {
+        Program.Start("HurdleTraining1");
+        Assert.Equal("sound PlaceTheObjectsTothePointedArea (1)\n", Run("wait 2.2"));
+        Assert.Equal("-0.48 -0.09", Where("Piece0"));
+        Assert.Equal("2.06 -3.40", Where("indicator"));
+        Assert.Equal("sound buttonClick\n", Run("drag Piece0 indicator"));
+        Assert.Equal("-0.48 -0.09", Where("Piece0"));
+        Assert.Matches("^sound buttonClick\nparticles Hit [-0-9. ]+\nsound sparkle\n$", Run("drag Piece0 MainPiece0"));
+        Assert.Equal(1, GameObject.Find("MainPiece0").GetComponent<SpriteRenderer>().color.a);
+        Assert.Null(GameObject.Find("Piece0"));
+        Run("wait 1.1");
+        Assert.Equal("-0.98 0.00", Where("Piece1"));
+        Assert.EndsWith("sound sparkle\nhidden indicator\nshown moveHeroButton\nsound PressthebuttontomovetheSolider (1)\n", Place(1, 8));
+        Assert.Equal("0.00 0.00", Where("Main Camera"));
+    }
+
+    [Fact]
+    public void TheHeroWalksTheFirstCourseWithTheCameraAndGoesOn()
+    {
+        Program.Start("HurdleTraining1");
+        Place(0, 8);
+        Assert.Equal("sound walking\nsound stopped walking\n", Run("press moveHeroButton", "wait 2", "release moveHeroButton"));
+        Assert.Equal("3.05 -2.00", Where("Hero"));
+        Assert.Equal("3.20 0.00", Where("Main Camera"));
+        Run("wait 1");
+        Assert.Equal("3.05 -2.00", Where("Hero"));
+        Assert.Equal("sound walking\nhidden moveHeroButton\nshown nextButton\nparticles Spiral 34.69 0.00\nsound stopped walking\n",
+            Run("press moveHeroButton", "wait 11"));
+        Assert.Equal("28.00 0.00", Where("Main Camera"));
+        Assert.Equal("moveHeroButton is not shown\n", Run("press moveHeroButton"));
+        Assert.StartsWith("sound buttonClick\nscene LoadingScene\nscene HurdleTraining2\n", Run("click nextButton", "wait 0.1"));
+    }
+
+    [Fact]
+    public void TheSecondCourseIsBuiltThenWalked()
+    {
+        Program.Start("HurdleTraining2");
+        Assert.Equal("banner hidden\nsound PlaceTheObjectsTothePointedArea (1)\n", Run("wait 0.1"));
+        Place(0, 19);
+        Assert.Equal("11.06 0.00", Where("Main Camera"));
+        Assert.EndsWith("hidden indicator\nshown tyre0\nshown tyre1\nshown tyre2\nshown heroMovement\nsound PressthebuttontomovetheSolider (1)\n", Place(19, 36));
+        Assert.Equal("sound walking\n", Run("press heroMovement", "wait 0.6"));
+        Assert.Equal("0.26 0.00", Where("Main Camera"));
+        Assert.Equal("shown nextButton\nhidden heroMovement\nparticles Spiral 16.50 0.00\nsound stopped walking\n", Run("wait 6.1"));
+        Assert.Equal("10.51 0.00", Where("Main Camera"));
+        Assert.StartsWith("sound buttonClick\nscene LoadingScene\nscene HurdleTraining3\n", Run("click nextButton", "wait 0.1"));
+    }
+
+    [Fact]
+    public void TheThirdCourseIsWalkedAndLeadsOutOfTheBuild()
+    {
+        Program.Start("HurdleTraining3");
+        Assert.Equal("banner bottom\n", Run("wait 0.1"));
+        Assert.Equal("sound walking\n", Run("press heroMovement", "wait 3"));
+        Assert.Equal("7.00 0.00", Where("Main Camera"));
+        Assert.Equal("shown nextButton\nhidden heroMovement\nparticles Spiral 9.00 0.00\nsound sparkle\nsound stopped walking\n", Run("wait 2"));
+        Assert.Equal("8.95 0.00", Where("Main Camera"));
+        Assert.Equal("sound buttonClick\nscene LoadingScene\nscene 4 is not in the build\n", Run("click nextButton", "wait 0.1"));
     }
 }
