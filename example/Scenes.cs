@@ -13,6 +13,7 @@ public static class Scenes
         Engine.scenes["HurdleTraining1"] = Course1;
         Engine.scenes["HurdleTraining2"] = Course2;
         Engine.scenes["HurdleTraining3"] = Course3;
+        Engine.scenes["FightAndPeace"] = Fight;
         Engine.build.Clear();
         Engine.build.AddRange(new[] { "MainScene", "HurdleTraining1", "HurdleTraining2", "HurdleTraining3" });
     }
@@ -79,6 +80,45 @@ public static class Scenes
     {
         HurdleTraining3 course = Make("HurdleTraining3", 0, 0).AddComponent<HurdleTraining3>();
         course.Hero = Walk(-2, 9, "heroMovement", true, course.startAnimation, course.stopAnimation, course.goToNextScene);
+    }
+
+    static void Fight()
+    {
+        FightAndPeace fight = Make("FightAndPeace", 0, 0).AddComponent<FightAndPeace>();
+        Make("Main Camera", 0, 0).AddComponent<Camera>();
+        fight.indicator = Pieces(fight.ListOfDragables, 0, 0, 9.38f, 9.38f, 0, 4.13f, 9.2f, 0, 0, 9.2f, 9.2f, 0, 0, 0, 0, 0, 0,
+            3.74f, 3.74f, 3.74f, 3.74f, 3.74f, 3.74f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f, 9.38f);
+        fight.jet1 = Jet("jet1", -6, 3.5f);
+        fight.jet2 = Jet("jet2", 2, 2);
+        fight.tank = Make("tank", 12, -3);
+        GameObject tyres = Make("tyres", 0, -0.5f, fight.tank);
+        for (int i = 0; i < 6; i++)
+            Make($"tyre1 ({i})", -1.25f + 0.5f * i, 0, tyres).AddComponent<Animator>();
+        fight.blastEffect = Make("blastEffect", 0, 10);
+        foreach (string part in new[] { "blast", "blast-smoke", "blast1" })
+            Make(part, 0, 0, fight.blastEffect).SetActive(false);
+        fight.BallonPS = Make("BallonPS", 0, 0);
+        fight.BallonPS.SetActive(false);
+        fight.hero = Make("hero", -3, -3.5f);
+        Animator march = fight.hero.AddComponent<Animator>();
+        march.enabled = false;
+        march.velocity = new Vector3(1.5f, 0, 0);
+        foreach (string voice in new[] { "TouchTheAiroPlanestodestorythem (1)", "BusEngine", "kids cheering" })
+            Make(voice, 0, 0).AddComponent<AudioSource>();
+        Button("nextButton", 6, -4, Make("Canvas", 0, 0), false).onClick = fight.goToNextScene;
+    }
+
+    /// <summary>A jet whose cloudMove, off until the script turns it on, flies it right at 3 units a second from -9 to 9.</summary>
+    static GameObject Jet(string name, float x, float y)
+    {
+        GameObject jet = Make(name, x, y);
+        jet.AddComponent<SpriteRenderer>().size = new Vector3(2, 1, 1);
+        cloudMove flight = jet.AddComponent<cloudMove>();
+        flight.enabled = false;
+        flight.speed = 0.05f;
+        flight.startingPoint = -9;
+        flight.endPoint = 9;
+        return jet;
     }
 
     /// <summary>

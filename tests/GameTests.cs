@@ -131,4 +131,61 @@ public class GameTests
         Assert.Equal("8.95 0.00", Where("Main Camera"));
         Assert.Equal("sound buttonClick\nscene LoadingScene\nscene 4 is not in the build\n", Run("click nextButton", "wait 0.1"));
     }
+
+    [Fact]
+    public void FightPiecesArePlacedOnTheirOutlineOrGoBack()
+    {
+        Program.Start("FightAndPeace");
+        Assert.Equal("banner hidden\nsound PlaceTheObjectsTothePointedArea (1)\n", Run("wait 1.1"));
+        Assert.Equal("-4.13 -1.75", Where("Piece0"));
+        Assert.Equal("0.70 -3.90", Where("indicator"));
+        Assert.Equal("sound buttonClick\n", Run("drag Piece0 indicator"));
+        Assert.Equal("-4.13 -1.75", Where("Piece0"));
+        Assert.Matches("^sound buttonClick\nparticles Hit [-0-9. ]+\nsound sparkle\n", Place(0, 2));
+        Assert.Equal("9.38 0.00", Where("Main Camera"));
+        Assert.Equal("5.87 -1.75", Where("Piece2"));
+        Assert.Null(GameObject.Find("Piece1"));
+    }
+
+    /// <summary>Opens FightAndPeace and places every piece; the jets fly.</summary>
+    string Fight()
+    {
+        Program.Start("FightAndPeace");
+        return Place(0, 35) + Run("wait 2");
+    }
+
+    [Fact]
+    public void TheJetsComeAfterTheLastPieceAndAreShotDownOneAtATime()
+    {
+        Assert.EndsWith("sound sparkle\nhidden indicator\nsound TouchTheAiroPlanestodestorythem (1)\nsound BusEngine\n", Fight());
+        Assert.Equal("-2.94 -3.00", Where("tank"));
+        for (int i = 0; i < 6; i++)
+            Assert.False(GameObject.Find($"tyre1 ({i})").GetComponent<Animator>().enabled);
+        string jet = Where("jet1");
+        Assert.Equal("sound Blast\nJet 1 clicked\n", Run("wait 0.1", "tap jet1"));
+        Assert.NotEqual(jet, Where("jet1"));
+        jet = Where("jet1");
+        Assert.Equal("", Run("wait 0.3", "tap jet2"));
+        Assert.Equal("shown blast\nshown blast-smoke\nhidden blast\nshown blast1\nhidden blast-smoke\nhidden jet1\nhidden blast1\n", Run("wait 1"));
+        Assert.Equal(jet, Where("blastEffect"));
+        Assert.Equal("", Run("tap Main Camera"));
+        Assert.Equal("sound Blast\nJet 2 clicked\n", Run("tap jet2"));
+    }
+
+    [Fact]
+    public void BothJetsDownCloseTheSceneWithEveryTyreTurningThenNextLeavesTheBuild()
+    {
+        Fight();
+        Run("tap jet1", "wait 1.1", "tap jet2");
+        Assert.EndsWith("hidden jet2\nhidden blast1\nsound stopped BusEngine\nGame Ended\nsound walking\n", Run("wait 1.1"));
+        Run("wait 2.1");
+        Assert.Equal("-8.61 -3.00", Where("tank"));
+        for (int i = 0; i < 6; i++)
+            Assert.Equal(359, GameObject.Find($"tyre1 ({i})").transform.eulerAngles.z);
+        Assert.Equal("-3.00 -3.50", Where("hero"));
+        Assert.NotEqual(Where("hero"), Where("hero(Clone)"));
+        Assert.Equal("sound stopped walking\nsound kids cheering\nshown BallonPS\nshown nextButton\n", Run("wait 7"));
+        Assert.Equal("sound stopped walking\nsound buttonClick\nscene LoadingScene\nscene 11 is not in the build\n", Run("click nextButton", "wait 0.1"));
+        Assert.True(SoundManager.instance == null);
+    }
 }
