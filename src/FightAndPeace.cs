@@ -439,12 +439,12 @@ public class FightAndPeace : MonoBehaviour
 	/// </summary>
 	IEnumerator gameEndMovie ()
 	{
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (0)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (1)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (2)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (3)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (4)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
-		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (5)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.Fast);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (0)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (1)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (2)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (3)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (4)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
+		tank.transform.Find ("tyres").gameObject.transform.Find ("tyre1 (5)").gameObject.transform.DORotate (new Vector3 (0f, 0f, 359f), 2f, RotateMode.FastBeyond360);
 
 		tank.transform.DOMoveX (-8.61f, 2);
 		SoundManager.instance.PlayLoop (SoundManager.instance.walking);

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum RotateMode { Fast }
+    public enum RotateMode { Fast, FastBeyond360 }
 
     public class Tween
     {
@@ -128,9 +128,19 @@ namespace DG.Tweening
             return new Tween(target, t => t.localScale, (t, v) => t.localScale = v, new Vector3(endValue, endValue, endValue), duration);
         }
 
+        /// <summary>Fast turns each angle the shorter way round, never more than 180 degrees;
+        /// FastBeyond360 turns it straight from the current angle to the end one.</summary>
         public static Tween DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            return new Tween(target, t => t.eulerAngles, (t, v) => t.eulerAngles = v, endValue, duration);
+            Func<Transform, Vector3> get = t => t.eulerAngles;
+            if (mode == RotateMode.Fast)
+                get = t => endValue - Shorter(endValue - t.eulerAngles);
+            return new Tween(target, get, (t, v) => t.eulerAngles = v, endValue, duration);
+        }
+
+        static Vector3 Shorter(Vector3 turn)
+        {
+            return turn - new Vector3((float)Math.Round(turn.x / 360) * 360, (float)Math.Round(turn.y / 360) * 360, (float)Math.Round(turn.z / 360) * 360);
         }
     }
 }

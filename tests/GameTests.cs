@@ -178,7 +178,10 @@ public class GameTests
         Fight();
         Run("tap jet1", "wait 1.1", "tap jet2");
         Assert.EndsWith("hidden jet2\nhidden blast1\nsound stopped BusEngine\nGame Ended\nsound walking\n", Run("wait 1.1"));
-        Run("wait 2.1");
+        Run("wait 1");
+        for (int i = 0; i < 6; i++)
+            Assert.InRange(GameObject.Find($"tyre1 ({i})").transform.eulerAngles.z, 90, 270);
+        Run("wait 1.1");
         Assert.Equal("-8.61 -3.00", Where("tank"));
         for (int i = 0; i < 6; i++)
             Assert.Equal(359, GameObject.Find($"tyre1 ({i})").transform.eulerAngles.z);
