@@ -409,10 +409,10 @@ public class FightAndPeace : MonoBehaviour
 	/// A fixed frame-by-frame explosion: move, blast, smoke, second blast, then clear, each step
 	/// 0.2 s apart, about 1 s in total. The jet is hidden midway so it vanishes behind the smoke.
 	/// </summary>
-	IEnumerator blastEffectMovie (GameObject x)
+	IEnumerator blastEffectMovie (GameObject jet)
 	{
 		yield return new WaitForSeconds (0.2f);
-		blastEffect.transform.position = x.transform.position;
+		blastEffect.transform.position = jet.transform.position;
 		yield return new WaitForSeconds (0.2f);
 		blastEffect.transform.Find ("blast").gameObject.SetActive (true);
 		yield return new WaitForSeconds (0.2f);
@@ -421,7 +421,7 @@ public class FightAndPeace : MonoBehaviour
 		yield return new WaitForSeconds (0.2f);
 		blastEffect.transform.Find ("blast1").gameObject.SetActive (true);
 		blastEffect.transform.Find ("blast-smoke").gameObject.SetActive (false);
-		x.SetActive (false);
+		jet.SetActive (false);
 		yield return new WaitForSeconds (0.2f);
 		blastEffect.transform.Find ("blast1").gameObject.SetActive (false);
 		stop = false;
