@@ -382,7 +382,7 @@ public class FightAndPeace : MonoBehaviour
 				Destroy (selectedItem);
 				// selectedItem is still referenced after Destroy because Unity destroys the object
 				// at the end of the frame, so its name is still readable here.
-				GameObject.Find ("Main" + this.selectedItem.name).GetComponent<SpriteRenderer> ().color = new Color (1f, 1f, 1f, 1f);
+				GameObject.Find ("Main" + this.selectedItem.name).GetComponent<SpriteRenderer> ().color = Color.white;
 				selectedItem = null;
 				// dragNo counts placed pieces. Once it reaches 35 the drag phase ends, so the list
 				// must hold at least 35 pieces or ListOfDragables[0] runs out first.

@@ -223,7 +223,7 @@ public class HurdleTraining1 : MonoBehaviour
 				Destroy (selectedItem);
 				// selectedItem.name is still read after Destroy, since Unity removes the object
 				// only at the end of the frame.
-				GameObject.Find ("Main" + selectedItem.name).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 1);
+				GameObject.Find ("Main" + selectedItem.name).GetComponent<SpriteRenderer> ().color = Color.white;
 				selectedItem = null;
 				showTheNextDragable (dragNo++);
 			}

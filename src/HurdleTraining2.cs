@@ -418,7 +418,7 @@ public class HurdleTraining2 : MonoBehaviour
                 Destroy(selectedItem);
                 // selectedItem.name can still be read here because Destroy takes effect at the end
                 // of the frame; the placeholder is turned fully opaque to mark it as filled.
-                GameObject.Find("Main" + selectedItem.name).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+                GameObject.Find("Main" + selectedItem.name).GetComponent<SpriteRenderer>().color = Color.white;
                 selectedItem = null;
                 showTheNextDragable(dragNo++);
             }
