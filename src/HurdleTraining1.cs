@@ -151,7 +151,7 @@ public class HurdleTraining1 : MonoBehaviour
 			break;
 
 		default:            
-			Camera.main.transform.DOMoveX (-0f, 4f).OnComplete (() => {
+			Camera.main.transform.DOMoveX (0f, 4f).OnComplete (() => {
 				GameObject.Find ("Canvas").transform.Find ("moveHeroButton").gameObject.SetActive (true);
 				GameObject.Find ("PressthebuttontomovetheSolider (1)").GetComponent<AudioSource> ().Play ();
 
